@@ -172,10 +172,10 @@ namespace UnityEngine {
 			live.ForEach(b => Send(b, "Update"));
 			live.ForEach(b => Send(b, "LateUpdate"));
 			List<Collider> colliders = scene.SelectMany(g => g.components.OfType<Collider>()).ToList();
-			foreach (Collider a in colliders) foreach (Collider o in colliders) {
-				if (a == o || (a.transform.position - o.transform.position).magnitude >= a.radius + o.radius) touching.Remove((a, o));
-				else if (touching.Add((a, o))) foreach (MonoBehaviour b in live.Where(b => b.gameObject == a.gameObject)) Send(b, "OnTriggerEnter", o);
-			}
+			HashSet<(Collider, Collider)> now = new(from a in colliders from o in colliders
+				where a != o && (a.transform.position - o.transform.position).magnitude < a.radius + o.radius select (a, o));
+			foreach ((Collider a, Collider o) in now.Except(touching)) foreach (MonoBehaviour b in live.Where(b => b.gameObject == a.gameObject)) Send(b, "OnTriggerEnter", o);
+			touching = now;
 			labels.Clear();
 			live.ForEach(b => Send(b, "OnGUI"));
 			click = null;
