@@ -16,7 +16,7 @@ public class LSrun : MonoBehaviour {
 	public float parent_start_width = 2f;
 	public float parent_end_width = 2f;
 	private float speed_lightning = 100f;
-	private bool toggleTxt = true;
+	private bool one_shot = true;
 	private bool toggle_flare = true;
 	private int max_child_lightning = 2;
 
@@ -48,7 +48,7 @@ public class LSrun : MonoBehaviour {
 			CreateLS();
 			// In one-shot mode the state drops back to stop right after a single bolt, so each
 			// press of Run gives one bolt.
-			if (toggleTxt == true){
+			if (one_shot == true){
 				LSt = "stop";
 			}
 			}
@@ -97,7 +97,7 @@ public class LSrun : MonoBehaviour {
 		
 			toggle_flare = GUI.Toggle(new Rect(105, 360, 50, 30), toggle_flare, "Flare ");
 		
-			toggleTxt = GUI.Toggle (new Rect(5,360,100,30), toggleTxt, "One shot ");
+			one_shot = GUI.Toggle (new Rect(5,360,100,30), one_shot, "One shot ");
 		
 		
 		// The Run button toggles between start and stop, unlike the mouse buttons, which only set
