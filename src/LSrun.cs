@@ -56,16 +56,16 @@ public class LSrun : MonoBehaviour {
 	
 	//CreateLS
 	void CreateLS() {
-		GameObject Lightning_prefab = (GameObject)Instantiate(Ls, start.transform.position, start.transform.rotation);
-		Lightning_prefab.GetComponent<LeS>().finish = finish;
-		Lightning_prefab.GetComponent<LeS>().start_width = parent_start_width;
-		Lightning_prefab.GetComponent<LeS>().end_width = parent_end_width;
-		Lightning_prefab.GetComponent<LeS>().speed = speed_lightning;
-		Lightning_prefab.GetComponent<LeS>().max_child = max_child_lightning;
+		GameObject lightning = (GameObject)Instantiate(Ls, start.transform.position, start.transform.rotation);
+		lightning.GetComponent<LeS>().finish = finish;
+		lightning.GetComponent<LeS>().start_width = parent_start_width;
+		lightning.GetComponent<LeS>().end_width = parent_end_width;
+		lightning.GetComponent<LeS>().speed = speed_lightning;
+		lightning.GetComponent<LeS>().max_child = max_child_lightning;
 		
 		// The prefab must carry a LensFlare, or this GetComponent call returns null and throws.
 		if (toggle_flare == false){
-			Lightning_prefab.GetComponent<LensFlare>().enabled = false;
+			lightning.GetComponent<LensFlare>().enabled = false;
 		}
 		
 		// Next bolt may fire 0.5 s from now; Update subtracts 0.1 s, giving a real gap of about

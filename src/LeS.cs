@@ -82,15 +82,15 @@ public class LeS : MonoBehaviour {
 	
 	//CreateChildLS
 	void CreateChildLS() {
-		GameObject child_prefab = (GameObject)Instantiate(child, transform.position, Random.rotation);
+		GameObject child_lightning = (GameObject)Instantiate(child, transform.position, Random.rotation);
 		// Parented so the child moves with the bolt and is destroyed when the parent is.
-		child_prefab.transform.parent = gameObject.transform;
-		child_prefab.GetComponent<LeS>().Id_child = Id_child-1;			//default 0
-		child_prefab.GetComponent<LeS>().names = "child";				//default
-		child_prefab.GetComponent<LeS>().finish = null;					//default for child
+		child_lightning.transform.parent = gameObject.transform;
+		child_lightning.GetComponent<LeS>().Id_child = Id_child-1;			//default 0
+		child_lightning.GetComponent<LeS>().names = "child";				//default
+		child_lightning.GetComponent<LeS>().finish = null;					//default for child
 		// Child is a third as wide; with the default width of 2 that gives about 0.67, and it
 		// keeps its own Id_child of 0 so it never branches again.
-		child_prefab.GetComponent<LeS>().start_width = start_width/3f;	//Change start width for child lightning
-		child_prefab.GetComponent<LeS>().end_width = end_width/3f;		//Change end width for child lightning
+		child_lightning.GetComponent<LeS>().start_width = start_width/3f;	//Change start width for child lightning
+		child_lightning.GetComponent<LeS>().end_width = end_width/3f;		//Change end width for child lightning
 		}	
 }
