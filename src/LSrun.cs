@@ -56,7 +56,7 @@ public class LSrun : MonoBehaviour {
 	
 	//CreateLS
 	void CreateLS() {
-		GameObject lightning = (GameObject)Instantiate(Ls, start.transform.position, start.transform.rotation);
+		GameObject lightning = Instantiate(Ls, start.transform.position, start.transform.rotation);
 		lightning.GetComponent<LeS>().finish = finish;
 		lightning.GetComponent<LeS>().start_width = parent_start_width;
 		lightning.GetComponent<LeS>().end_width = parent_end_width;

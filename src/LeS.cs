@@ -82,7 +82,7 @@ public class LeS : MonoBehaviour {
 	
 	//CreateChildLS
 	void CreateChildLS() {
-		GameObject child_lightning = (GameObject)Instantiate(child, transform.position, Random.rotation);
+		GameObject child_lightning = Instantiate(child, transform.position, Random.rotation);
 		// Parented so the child moves with the bolt and is destroyed when the parent is.
 		child_lightning.transform.parent = gameObject.transform;
 		child_lightning.GetComponent<LeS>().Id_child = Id_child-1;			//default 0

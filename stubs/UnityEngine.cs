@@ -42,8 +42,8 @@ namespace UnityEngine {
 	}
 
 	public class Object {
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			GameObject o = (GameObject)original;
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
+			GameObject o = original as GameObject;
 			GameObject g = new GameObject(o.name + "(Clone)");
 			foreach (Component c in o.components) {
 				Component copy = (Component)c.MemberwiseClone();
@@ -52,7 +52,7 @@ namespace UnityEngine {
 			}
 			g.transform.position = position;
 			g.transform.rotation = rotation;
-			return g;
+			return g as T;
 		}
 		public static void Destroy(Object obj, float t) {
 			GameObject g = (GameObject)obj;
